@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so attaching this component has no effect.
+/// </summary>
+public class AdmobLevel : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
