@@ -114,7 +114,7 @@ public class MainMenu : MonoBehaviour {
     public void ClickLockedButton()
     {
         // The first click shows the info panel and hides the car panel. The second click hides
-        // only the info panel, so the car panel stays hidden.
+        // the info panel and brings the car panel back.
         lockedToggle = !lockedToggle;
         UnlockText.text = "You have to unlock " + cars[currentCar].GetComponent<UnlockNumber>().unlocknumber + " levels to use this car";
         if (lockedToggle)
@@ -125,6 +125,7 @@ public class MainMenu : MonoBehaviour {
         else
         {
             unlockInfoPanel.SetActive(false);
+            panelCar.SetActive(true);
         }
     }
 

@@ -63,9 +63,11 @@ public class SceneTests
 	public void LockedTellsHowManyLevelsTheCarNeeds ()
 	{
 		PlayerPrefs.SetInt ("Car", 3);
-		string output = Run (Play, "click MainMenu ClickLockedButton", "show");
-		Assert.Contains ("Canvas/UnlockInfo/Text \"You have to unlock 15 levels to use this car\"", output);
-		Assert.DoesNotContain ("\nCanvas/PanelCar\n", output);
+		string[] shows = Run (Play, "click MainMenu ClickLockedButton", "show", "click MainMenu ClickLockedButton", "show").Split ("timeScale");
+		Assert.Contains ("Canvas/UnlockInfo/Text \"You have to unlock 15 levels to use this car\"", shows[1]);
+		Assert.DoesNotContain ("\nCanvas/PanelCar\n", shows[1]);
+		Assert.DoesNotContain ("\nCanvas/UnlockInfo\n", shows[2]);
+		Assert.Contains ("\nCanvas/PanelCar\n", shows[2]);
 	}
 
 	[Fact]
