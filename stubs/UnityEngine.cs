@@ -387,8 +387,9 @@ namespace UnityEngine
 
 		public static void LoadLevel (string name)
 		{
-			if (levels.Contains (name))
-				LoadLevel (Array.IndexOf (levels, name));
+			int index = Array.IndexOf (levels, name);
+			if (index >= 0)
+				LoadLevel (index);
 			else
 				Console.WriteLine ("Level '" + name + "' is not in the scene list");
 		}
