@@ -24,10 +24,8 @@ public class Car : MonoBehaviour
 	
 	void  OnCollisionEnter ( Collision col )
 	{
-		string colTag;
-		colTag = col.gameObject.tag;
 		// Only these obstacle tags end the level; any other tag, the ground included, is ignored.
-		switch (colTag)
+		switch (col.gameObject.tag)
 		{
 		case "cone":
 			Crashed();
