@@ -62,8 +62,7 @@ public class Game : MonoBehaviour {
 		// The saved index picks one of the six cars above. It must be 0 to 5 or the lookup throws;
 		// with no saved value it is 0.
 		carNumber = PlayerPrefs.GetInt ("Car",0);
-		GameObject car = cars[carNumber];
-		carScript = car.GetComponent<Car> ();
+		carScript = cars[carNumber].GetComponent<Car> ();
 		
 		
 		// A leading "/" matches root objects only.
@@ -159,9 +158,7 @@ public class Game : MonoBehaviour {
 				timer = 0;
 			}
 		}
-			string myTime = FormatTime ();
-				
-			time.GetComponent<UnityEngine.UI.Text>().text = myTime;
+			time.GetComponent<UnityEngine.UI.Text>().text = FormatTime ();
 		
 		
 		// These checks repeat every frame while a flag stays set. If several are set, crashed
@@ -297,8 +294,7 @@ public class Game : MonoBehaviour {
 		// Does nothing unless the level was completed. After a failure the button is tinted red.
 		if (nextLevel)
 		{
-			int thisLevel =  Application.loadedLevel;
-			thisLevel = thisLevel + 1; 
+			int thisLevel =  Application.loadedLevel + 1;
 			// After build index 27 it wraps back to scene 0.
 			if (thisLevel == 28)
 				thisLevel = 0;
